@@ -225,16 +225,15 @@ namespace obtelin.TranslateSQL
                     throw new Exception("invalid datatype in DbColumn.GenerateSQL()");
             }
 
-            // The table and column name are used as a regex pattern against
-            // Global.IdentityColumns, so a match anywhere in that string marks the column
-            // IDENTITY(1,1). The dot matches any character, and a name that is a prefix of another
-            // can also match.
-            Regex   rgx = new Regex(_table.Name + "." + Name, RegexOptions.IgnoreCase);
-            Match   mt = rgx.Match(Global.IdentityColumns);
-
-            if (mt.Success)
-            {                
-                strSQL += " IDENTITY(1,1)";
+            // Global.IdentityColumns holds one table.column a line; the column is IDENTITY(1,1)
+            // when a line names it, case-insensitively, whatever the lines end with.
+            foreach (string line in Global.IdentityColumns.Split('\n'))
+            {
+                if (String.Compare(line.Trim(), _table.Name + "." + Name, true) == 0)
+                {                
+                    strSQL += " IDENTITY(1,1)";
+                    break;
+                }
             }
 
             if (_nullable == true)            
@@ -810,6 +809,8 @@ namespace obtelin.TranslateSQL
         /// </summary>
         public void GetDefinition()
         {
+            // A new dictionary becomes the shared one, so each reading starts empty.
+            new DbDictionary();
             GetTables();
             GetIndexes();
             GetPrimaryKeys();
