@@ -83,7 +83,9 @@ namespace obtelin.TranslateSQL
             this._defaultValue = defaultValue.Trim();
             this._nullable = (nullable == "Y" ? true : false);
 
-            switch (type)
+            // Oracle reports TIMESTAMP with its fractional precision, as TIMESTAMP(6), which is
+            // dropped here so the type matches TIMESTAMP.
+            switch (Regex.Replace(type, @"^TIMESTAMP\(\d\)$", "TIMESTAMP"))
             {
                 case "CHAR":
                     _type = DataType.Char;
@@ -98,10 +100,10 @@ namespace obtelin.TranslateSQL
                     _type = DataType.VarChar;
                     break;
                 // With ConvertNumbers set, whole numbers get the smallest integer type whose
-                // digits fit: precision 1-2 gives tinyint, 3-4 smallint, 5-9 int, 10-18 bigint,
-                // and 19 or more stays numeric. For example NUMBER(10) becomes bigint because 10
-                // digits can exceed int's range. Any nonzero scale becomes float, written with the
-                // stored precision.
+                // digits fit, negatives included: precision 1-4 gives smallint, 5-9 int, 10-18
+                // bigint, and 19 or more stays numeric. For example NUMBER(10) becomes bigint
+                // because 10 digits can exceed int's range. Any nonzero scale becomes float,
+                // written with the stored precision.
                 case "NUMBER":
                     if (Global.ConvertNumbers == true)
                     {
@@ -118,10 +120,7 @@ namespace obtelin.TranslateSQL
                             if (precision > 4)
                                 _type = DataType.Int;
                             else
-                            if (precision > 2)
                                 _type = DataType.SmallInt;
-                            else
-                                _type = DataType.TinyInt;
                         }
                         else
                         {
@@ -147,7 +146,7 @@ namespace obtelin.TranslateSQL
                 case "TIMESTAMP":
                     _type = DataType.Date;
                     break;
-                case "LONG_RAW":
+                case "LONG RAW":
                 case "BLOB":
                     _type = DataType.BLOB;
                     break;
@@ -433,16 +432,17 @@ namespace obtelin.TranslateSQL
         }
 
         /// <summary>
-        /// Returns an empty string when either side has no columns, so a key that could not be
-        /// resolved writes nothing instead of invalid SQL. The referenced key must be non-null;
-        /// only keys found by FindPrimaryKey are supported.
+        /// Returns an empty string when the referenced key is not a primary key that
+        /// FindPrimaryKey found, such as a unique constraint, when either side has no columns, or
+        /// when one of its columns was skipped, so a key that could not be resolved writes nothing
+        /// instead of invalid SQL.
         /// </summary>
         public override string GenerateSQL()
         {
-            if (_primaryKey.Index.Columns.Count == 0)            
+            if (_primaryKey == null || _primaryKey.Index.Columns.Count == 0)            
                 return "";
 
-            if (_columns.Count == 0)
+            if (_columns.Count == 0 || _columns.Contains(null))
                 return "";
 
             string  strSql;
@@ -727,6 +727,15 @@ namespace obtelin.TranslateSQL
                 // DESC.
                 column.isAscending = (rdr.GetString(1) == "ASC" ? true : false);
 
+                // A column not in the table, such as a skipped unsupported column or the hidden
+                // column of a function-based index, leaves the index with no columns, so it and its
+                // key write nothing.
+                if (column.column == null)
+                {
+                    _columns.Clear();
+                    break;
+                }
+
                 _columns.Add(column);
             }
 
@@ -944,9 +953,9 @@ namespace obtelin.TranslateSQL
         private void GetCheckConstraints()
         {   
             // Oracle stores NOT NULL as a check constraint of the form "COLUMN" IS NOT NULL. These
-            // are turned into NOT NULL on the column instead of a CHECK, and the first
-            // double-quoted name in the text is taken as the column.
-            Regex   rgx1 = new Regex("IS NOT NULL", RegexOptions.IgnoreCase);
+            // are turned into NOT NULL on the column instead of a CHECK, and the double-quoted
+            // name in the text is taken as the column; any other condition stays a CHECK.
+            Regex   rgx1 = new Regex("^\"[^\"]*\" IS NOT NULL$", RegexOptions.IgnoreCase);
             Regex   rgx2 = new Regex("\".*?\"");
             Match   mt;
 

@@ -332,11 +332,13 @@ namespace obtelin.TranslateSQL
 		{
 			try
 			{
-				SaveFileDialog dlg = new SaveFileDialog();
-				dlg.Filter = "*.sql|*.sql";
-				dlg.RestoreDirectory = true;
-				if(dlg.ShowDialog() == DialogResult.OK)
-					txtOutputFile.Text = dlg.FileName;
+				using(SaveFileDialog dlg = new SaveFileDialog())
+				{
+					dlg.Filter = "*.sql|*.sql";
+					dlg.RestoreDirectory = true;
+					if(dlg.ShowDialog() == DialogResult.OK)
+						txtOutputFile.Text = dlg.FileName;
+				}
 			}
 			catch(Exception ex)
 			{
@@ -348,8 +350,8 @@ namespace obtelin.TranslateSQL
 		{
 			try
 			{
-				FormAbout dlg = new FormAbout();
-				dlg.ShowDialog(this);
+				using(FormAbout dlg = new FormAbout())
+					dlg.ShowDialog(this);
 			}
 			catch(Exception ex)
 			{

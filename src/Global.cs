@@ -28,10 +28,10 @@ namespace obtelin.TranslateSQL
             {
                 string[] szArgs = System.Environment.GetCommandLineArgs();
                 mDebugSymbols = new System.Collections.Hashtable();
-                mIsDebugging = true;
+                mIsDebugging = false;
                 for (int i = 0; i < szArgs.Length; ++i)
                 {
-                    mDebugSymbols.Add(szArgs[i], true);
+                    mDebugSymbols[szArgs[i]] = true;
                     if (szArgs[i] == "Debug")
                         mIsDebugging = true;
                 }
@@ -139,11 +139,13 @@ namespace obtelin.TranslateSQL
         {
             try
             {
-                RegistryKey program = Registry.CurrentUser.OpenSubKey(@"Software\obtelin.net\TranslateSQL\"+section);
-                if (program != null)
-                    return program.GetValue(key, default_value);
-                else
-                    return default_value;
+                using (RegistryKey program = Registry.CurrentUser.OpenSubKey(@"Software\obtelin.net\TranslateSQL\"+section))
+                {
+                    if (program != null)
+                        return program.GetValue(key, default_value);
+                    else
+                        return default_value;
+                }
             }
             catch (Exception ex)
             {
@@ -178,9 +180,9 @@ namespace obtelin.TranslateSQL
         {
             try
             {
-                RegistryKey software = Registry.CurrentUser.OpenSubKey("Software", true);
-                RegistryKey program = software.CreateSubKey(@"obtelin.net\TranslateSQL\" + section);
-                program.SetValue(key, val);
+                using (RegistryKey software = Registry.CurrentUser.OpenSubKey("Software", true))
+                using (RegistryKey program = software.CreateSubKey(@"obtelin.net\TranslateSQL\" + section))
+                    program.SetValue(key, val);
             }
             catch (Exception ex)
             {

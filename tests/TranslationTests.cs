@@ -35,7 +35,7 @@ namespace obtelin.TranslateSQL.Tests
         }
 
         [Theory]
-        [InlineData("NUMBER", 2, 0, true, "tinyint")]
+        [InlineData("NUMBER", 2, 0, true, "smallint")]
         [InlineData("NUMBER", 4, 0, true, "smallint")]
         [InlineData("NUMBER", 9, 0, true, "int")]
         [InlineData("NUMBER", 10, 0, true, "bigint")]

@@ -1,5 +1,7 @@
 if exists (select * from dbo.sysobjects where id = object_id(N'[dbo].[FK_ORDER_CUSTOMER]') and OBJECTPROPERTY(id, N'IsConstraint') = 1)alter table [ORDER] drop constraint [FK_ORDER_CUSTOMER]
 GO
+if exists (select * from dbo.sysobjects where id = object_id(N'[dbo].[FK_ORDER_EMAIL]') and OBJECTPROPERTY(id, N'IsConstraint') = 1)alter table [ORDER] drop constraint [FK_ORDER_EMAIL]
+GO
 if exists (select * from dbo.sysobjects where id = object_id(N'[dbo].[FK_ORDER_ITEM_ORDER]') and OBJECTPROPERTY(id, N'IsConstraint') = 1)alter table [ORDER_ITEM] drop constraint [FK_ORDER_ITEM_ORDER]
 GO
 if exists (select * from dbo.sysobjects where id = object_id(N'[dbo].[CUSTOMER]') and OBJECTPROPERTY(id, N'IsUserTable') = 1)drop table [dbo].[CUSTOMER]
@@ -10,7 +12,8 @@ CREATE TABLE [CUSTOMER](
 [NAME]  varchar(100) NOT NULL,
 [EMAIL]  varchar(200) NULL,
 [CREATED]  datetime NULL DEFAULT GETDATE(),
-[NOTES]  text NULL)
+[NOTES]  text NULL,
+[UTC_OFFSET]  smallint NULL)
 GO
 
 if exists (select * from dbo.sysobjects where id = object_id(N'[dbo].[ORDER]') and OBJECTPROPERTY(id, N'IsUserTable') = 1)drop table [dbo].[ORDER]
@@ -20,7 +23,9 @@ CREATE TABLE [ORDER](
 [ID]  bigint NOT NULL,
 [CUSTOMER_ID]  bigint NOT NULL,
 [AMOUNT]  float(12) NULL DEFAULT 0,
-[CREATED_BY]  varchar(30) NULL DEFAULT SYSTEM_USER)
+[CREATED_BY]  varchar(30) NULL DEFAULT SYSTEM_USER,
+[SHIPPED]  datetime NULL,
+[CUSTOMER_EMAIL]  varchar(200) NULL)
 GO
 
 if exists (select * from dbo.sysobjects where id = object_id(N'[dbo].[ORDER_ITEM]') and OBJECTPROPERTY(id, N'IsUserTable') = 1)drop table [dbo].[ORDER_ITEM]
