@@ -1034,9 +1034,9 @@ namespace obtelin.TranslateSQL
                 // Oracle backs primary and unique constraints with an index of the same name;
                 // those are already emitted as constraints above, so only indexes with no matching
                 // key name are written here.
-                if ((DbConstraintPrimary) DbDictionary.FindPrimaryKey(index.Name) == null)
+                if (DbDictionary.FindPrimaryKey(index.Name) == null)
 
-                if ((DbConstraintUnique) DbDictionary.FindUniqueConstraint(index.Name) == null)
+                if (DbDictionary.FindUniqueConstraint(index.Name) == null)
                 {
                     writer.Write(index.GenerateSQL());
                 }

@@ -45,10 +45,10 @@ namespace obtelin.TranslateSQL
 			
 			try
 			{
-				txtNet8.Text = (string)Global.GetSetting("LastRun", "Net8", "");
-				txtSchema.Text = (string)Global.GetSetting("LastRun", "Schema", "");
-				txtOutputFile.Text = (string)Global.GetSetting("LastRun", "OutputFile", "");
-				txtIdentity.Text = (string)Global.GetSetting("LastRun", "IdentityColumns", "");
+				txtNet8.Text = Global.GetSetting("LastRun", "Net8", "");
+				txtSchema.Text = Global.GetSetting("LastRun", "Schema", "");
+				txtOutputFile.Text = Global.GetSetting("LastRun", "OutputFile", "");
+				txtIdentity.Text = Global.GetSetting("LastRun", "IdentityColumns", "");
 				chkConvertNumbers.Checked = Convert.ToBoolean(Global.GetSetting("LastRun", "ConvertNumbers", "False"));
 			}
 			catch
