@@ -839,10 +839,10 @@ namespace obtelin.TranslateSQL
 
             while(rdr.Read())
             {
-                DbTable column = new DbTable(rdr.GetString(0));
+                DbTable table = new DbTable(rdr.GetString(0));
 
-                DbDictionary.Add(column);
-                _tables.Add(column);
+                DbDictionary.Add(table);
+                _tables.Add(table);
             }
 
             rdr.Close();
